@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayButton : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
