@@ -43,6 +43,14 @@ public class GameTests
     }
 
     [Fact]
+    public void RestartGameAfterTheTimerRanOut()
+    {
+        string shown = Play(1, "wait 70", "MainMenuManager.RestartGame", "wait 3");
+        Assert.Contains("Start Countdown \"3\"", shown);
+        Assert.DoesNotContain("Lose", shown);
+    }
+
+    [Fact]
     public void BacktoMainMenu()
     {
         Assert.StartsWith("scene 0 | time 1 |", Play(1, "Task.WinScene", "MainMenuManager.BacktoMainMenu", "wait 3"));

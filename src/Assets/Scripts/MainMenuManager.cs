@@ -105,7 +105,7 @@ public class MainMenuManager : MonoBehaviour
     {
         loadingScreen.SetActive(true);
 
-        yield return new WaitForSeconds(minLoadingDelay);
+        yield return new WaitForSecondsRealtime(minLoadingDelay);
 
         AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
         operation.allowSceneActivation = false;
